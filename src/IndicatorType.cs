@@ -1,0 +1,5 @@
+// The kind of off-screen indicator, handed to the indicator as its number.
+public enum IndicatorType
+{
+    Target
+}
