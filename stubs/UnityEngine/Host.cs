@@ -27,10 +27,7 @@ namespace UnityEngine
             double until;
             AsyncOperation operation;
 
-            public bool Due()
-            {
-                return frame < frames && clock >= until && (operation == null || operation.isDone);
-            }
+            public bool Due() => frame < frames && clock >= until && (operation == null || operation.isDone);
 
             public bool Next()
             {
@@ -137,20 +134,11 @@ namespace UnityEngine
             }
         }
 
-        public static string loadedLevelName
-        {
-            get { return SceneManager.GetActiveScene().name; }
-        }
+        public static string loadedLevelName => SceneManager.GetActiveScene().name;
 
-        public static void LoadLevel(string name)
-        {
-            SceneManager.LoadScene(name);
-        }
+        public static void LoadLevel(string name) => SceneManager.LoadScene(name);
 
-        public static void OpenURL(string url)
-        {
-            Console.WriteLine("OpenURL " + url);
-        }
+        public static void OpenURL(string url) => Console.WriteLine("OpenURL " + url);
     }
 
     // Kept in memory, read from the file at first use and written by Save.
@@ -171,25 +159,13 @@ namespace UnityEngine
             }
         }
 
-        public static int GetInt(string key)
-        {
-            return values.TryGetValue(key, out int value) ? value : 0;
-        }
+        public static int GetInt(string key) => values.TryGetValue(key, out int value) ? value : 0;
 
-        public static void SetInt(string key, int value)
-        {
-            values[key] = value;
-        }
+        public static void SetInt(string key, int value) => values[key] = value;
 
-        public static bool HasKey(string key)
-        {
-            return values.ContainsKey(key);
-        }
+        public static bool HasKey(string key) => values.ContainsKey(key);
 
-        public static void DeleteAll()
-        {
-            values.Clear();
-        }
+        public static void DeleteAll() => values.Clear();
 
         public static void Save()
         {
@@ -215,15 +191,9 @@ namespace UnityEngine.SceneManagement
         static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
         static string active, pending;
 
-        public static Scene GetActiveScene()
-        {
-            return new Scene { name = active };
-        }
+        public static Scene GetActiveScene() => new Scene { name = active };
 
-        public static void LoadScene(string sceneName)
-        {
-            pending = sceneName;
-        }
+        public static void LoadScene(string sceneName) => pending = sceneName;
 
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {

@@ -14,21 +14,12 @@ namespace UnityEngine
 
         public virtual string name { get; set; }
 
-        internal virtual bool Alive()
-        {
-            return !destroyed;
-        }
+        internal virtual bool Alive() => !destroyed;
 
-        public override string ToString()
-        {
-            return name;
-        }
+        public override string ToString() => name;
 
         // As in the engine, a destroyed object tests false.
-        public static implicit operator bool(Object o)
-        {
-            return !ReferenceEquals(o, null) && o.Alive();
-        }
+        public static implicit operator bool(Object o) => !ReferenceEquals(o, null) && o.Alive();
     }
 
     public class GameObject : Object
@@ -40,10 +31,7 @@ namespace UnityEngine
 
         public bool activeSelf { get; private set; } = true;
 
-        public GameObject gameObject
-        {
-            get { return this; }
-        }
+        public GameObject gameObject => this;
 
         public GameObject(string name)
         {
@@ -52,10 +40,7 @@ namespace UnityEngine
             SceneManager.objects.Add(this);
         }
 
-        public bool activeInHierarchy
-        {
-            get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
-        }
+        public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 
         public bool active
         {
@@ -75,15 +60,9 @@ namespace UnityEngine
             return component;
         }
 
-        public T GetComponent<T>()
-        {
-            return components.OfType<T>().FirstOrDefault();
-        }
+        public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
-        public T[] GetComponents<T>()
-        {
-            return components.OfType<T>().ToArray();
-        }
+        public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
         public void SetActive(bool value)
         {
@@ -113,10 +92,7 @@ namespace UnityEngine
         }
 
         // The first active object whose name and parents' names end with the path "A/B".
-        public static GameObject Find(string name)
-        {
-            return SceneManager.objects.FirstOrDefault(g => g.activeInHierarchy && EndsWith(g.transform, name.Split('/')));
-        }
+        public static GameObject Find(string name) => SceneManager.objects.FirstOrDefault(g => g.activeInHierarchy && EndsWith(g.transform, name.Split('/')));
 
         static bool EndsWith(Transform t, string[] path)
         {
@@ -143,10 +119,7 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
 
-        public Transform transform
-        {
-            get { return gameObject.transform; }
-        }
+        public Transform transform => gameObject.transform;
 
         public override string name
         {
@@ -154,20 +127,11 @@ namespace UnityEngine
             set { gameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return gameObject.tag; }
-        }
+        public string tag => gameObject.tag;
 
-        internal override bool Alive()
-        {
-            return gameObject.Alive();
-        }
+        internal override bool Alive() => gameObject.Alive();
 
-        public T GetComponent<T>()
-        {
-            return gameObject.GetComponent<T>();
-        }
+        public T GetComponent<T>() => gameObject.GetComponent<T>();
 
         // Components of the active objects at and below this one.
         public T[] GetComponentsInChildren<T>()
@@ -200,30 +164,15 @@ namespace UnityEngine
             set { localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value; }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-        }
+        public Vector3 eulerAngles => rotation.eulerAngles;
 
-        public Vector3 forward
-        {
-            get { return rotation * Vector3.forward; }
-        }
+        public Vector3 forward => rotation * Vector3.forward;
 
-        public Matrix4x4 localToWorldMatrix
-        {
-            get { return Matrix4x4.TRS(position, rotation, Vector3.one); }
-        }
+        public Matrix4x4 localToWorldMatrix => Matrix4x4.TRS(position, rotation, Vector3.one);
 
-        public int childCount
-        {
-            get { return children.Count; }
-        }
+        public int childCount => children.Count;
 
-        public Transform GetChild(int index)
-        {
-            return children[index];
-        }
+        public Transform GetChild(int index) => children[index];
 
         // Keeps the world position and rotation, as the engine does by default.
         public void SetParent(Transform newParent)
@@ -328,20 +277,11 @@ namespace UnityEngine
             }
         }
 
-        public static void print(object message)
-        {
-            Console.WriteLine(message);
-        }
+        public static void print(object message) => Console.WriteLine(message);
 
-        public void Invoke(string methodName, float time)
-        {
-            Host.invokes.Add(new Host.Pending { owner = this, method = methodName, due = Host.clock + time });
-        }
+        public void Invoke(string methodName, float time) => Host.invokes.Add(new Host.Pending { owner = this, method = methodName, due = Host.clock + time });
 
-        public void CancelInvoke(string methodName)
-        {
-            Host.invokes.RemoveAll(p => p.owner == this && p.method == methodName);
-        }
+        public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(p => p.owner == this && p.method == methodName);
 
         public void StartCoroutine(IEnumerator routine)
         {
@@ -352,9 +292,6 @@ namespace UnityEngine
             }
         }
 
-        public void StartCoroutine(string methodName, object value)
-        {
-            StartCoroutine((IEnumerator)Method(GetType(), methodName).Invoke(this, new[] { value }));
-        }
+        public void StartCoroutine(string methodName, object value) => StartCoroutine((IEnumerator)Method(GetType(), methodName).Invoke(this, new[] { value }));
     }
 }
