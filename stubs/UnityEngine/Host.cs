@@ -21,7 +21,6 @@ namespace UnityEngine
 
         internal class Routine
         {
-            public MonoBehaviour owner;
             public IEnumerator body;
             int frame;
             double until;
@@ -129,8 +128,8 @@ namespace UnityEngine
         {
             get
             {
-                bool up = NetworkInterface.GetAllNetworkInterfaces().Any(n => n.OperationalStatus == OperationalStatus.Up && n.NetworkInterfaceType != NetworkInterfaceType.Loopback);
-                return reachability ?? (up ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable);
+                return reachability ?? (NetworkInterface.GetAllNetworkInterfaces().Any(n => n.OperationalStatus == OperationalStatus.Up && n.NetworkInterfaceType != NetworkInterfaceType.Loopback)
+                    ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable);
             }
         }
 

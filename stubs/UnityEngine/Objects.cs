@@ -285,7 +285,7 @@ namespace UnityEngine
 
         public void StartCoroutine(IEnumerator routine)
         {
-            Host.Routine r = new Host.Routine { owner = this, body = routine };
+            Host.Routine r = new Host.Routine { body = routine };
             if (r.Next())
             {
                 Host.routines.Add(r);
