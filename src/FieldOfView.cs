@@ -82,6 +82,9 @@ public class FieldOfView : MonoBehaviour {
         }     
         if(PlayerTarget){
             detect = true;
+            // A sighting ends the wait of a LostTarget, so the next loss starts a new one.
+            StopCoroutine("LostTarget");
+            Lost = false;
             anim.SetBool("Run",true);
             nav.speed = 7;
             Target = PlayerTarget;
@@ -100,7 +103,7 @@ public class FieldOfView : MonoBehaviour {
                 Target = null;
                 detect = false;
                 if(!Lost){
-                    StartCoroutine(LostTarget());
+                    StartCoroutine("LostTarget");
                 }
             }
         }

@@ -177,10 +177,10 @@ public class GameManager : MonoBehaviour
         }
 
 
-        // Minutes and seconds are not zero-padded. Timer 125.4 gives "2" and 5.4 rounded with "f0"
-        // gives "5", shown as "2:5".
-        string minutes = ((int)Timer / 60).ToString();
-        string seconds = (Timer % 60).ToString("f0");
+        // Minutes and seconds are not zero-padded and come from the rounded seconds. Timer 125.4
+        // rounds to 125, shown as "2:5", and 59.6 to 60, shown as "1:0".
+        string minutes = (Mathf.RoundToInt(Timer) / 60).ToString();
+        string seconds = (Mathf.RoundToInt(Timer) % 60).ToString();
 
 
         // Gameover stays false after the first time-up so GameOver runs once. ExtraTimeYes sets it

@@ -12,8 +12,8 @@ public class MeshCombiner : MonoBehaviour
     [ContextMenu("Combine")]
     void Combine ()
     {
-        // Moves the root to the origin so the children's world matrices bake vertices relative to
-        // it; restored after.
+        // Moves the root to the origin while combining; restored after. The root's world-to-local
+        // matrix bakes the vertices relative to it, so its rotation and scale are not applied twice.
         Vector3 oldPos = transform.position;
         transform.position = Vector3.zero;
         MeshFilter[] meshFilters = GetComponentsInChildren<MeshFilter> ();
@@ -21,7 +21,7 @@ public class MeshCombiner : MonoBehaviour
         for (int i = 0; i < meshFilters.Length; i++)
         {
             combine[i].mesh = meshFilters[i].sharedMesh;
-            combine[i].transform = meshFilters[i].transform.localToWorldMatrix;
+            combine[i].transform = transform.worldToLocalMatrix * meshFilters[i].transform.localToWorldMatrix;
             // This also catches this object's own MeshFilter, which is why the root is re-enabled
             // at the end.
             meshFilters[i].gameObject.active = false;

@@ -436,6 +436,14 @@ public class JobTests
         Assert.InRange(frames / 60f, 4.4f, 5f);
         Assert.True(anim.GetBool("Walk"));
 
+        // Seen again during the wait and lost after it, it still walks on LostTime later.
+        Run("move Player 2 0 44", "wait 0.3", "move Player 0 0 20", "wait 1", "move Player 2 0 44", "wait 5", "move Player 0 0 20", "wait 0.3");
+        for (frames = 0; nav.speed != 4 && frames < 600; frames++)
+        {
+            Host.Frame();
+        }
+        Assert.InRange(frames / 60f, 4.4f, 5f);
+
         Level(1);
         nav = Get<NavMeshAgent>("Guard");
         BoxCollider waypoint = Get<BoxCollider>("GuardRoute/WayPoint");
@@ -496,8 +504,9 @@ public class JobTests
     public void MeshCombiner_BakesTheChildMeshesIntoTheRoot()
     {
         Level(1);
-        Run("send MeshCombiner Combine");
         GameObject root = Program.Find("MeshCombiner");
+        root.transform.rotation = Quaternion.Euler(0, 90, 0);
+        Run("send MeshCombiner Combine");
         Mesh mesh = root.GetComponent<MeshFilter>().mesh;
         Assert.Equal(new[] { Vector3.zero, new Vector3(1, 0, 0), new Vector3(0, 1, 0), new Vector3(2, 0, 0), new Vector3(3, 0, 0), new Vector3(2, 1, 0) }, mesh.vertices);
         Assert.Equal(new[] { 0, 1, 2, 3, 4, 5 }, mesh.triangles);

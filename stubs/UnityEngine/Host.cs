@@ -22,6 +22,8 @@ namespace UnityEngine
         internal class Routine
         {
             public IEnumerator body;
+            public MonoBehaviour owner;
+            public string method;
             int frame;
             double until;
             AsyncOperation operation;
@@ -59,7 +61,7 @@ namespace UnityEngine
                 s.Call("Start");
             }
             Each(scripts, "Update");
-            foreach (Routine r in routines.ToList().Where(r => r.Due() && !r.Next()))
+            foreach (Routine r in routines.ToList().Where(r => routines.Contains(r) && r.Due() && !r.Next()))
             {
                 routines.Remove(r);
             }

@@ -92,15 +92,18 @@ namespace UnityEngine
         static float Degrees(double radians) => (float)((radians * 180 / Math.PI + 360) % 360);
     }
 
-    // Kept as its translation, rotation and scale.
+    // Kept as its three axis columns and its translation.
     public struct Matrix4x4
     {
-        Vector3 t, s;
-        Quaternion r;
+        Vector3 x, y, z, t;
 
-        public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) => new Matrix4x4 { t = pos, r = q, s = s };
+        public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s) => new Matrix4x4 { x = q * new Vector3(s.x, 0, 0), y = q * new Vector3(0, s.y, 0), z = q * new Vector3(0, 0, s.z), t = pos };
 
-        public Vector3 MultiplyPoint3x4(Vector3 p) => t + r * new Vector3(p.x * s.x, p.y * s.y, p.z * s.z);
+        public static Matrix4x4 operator *(Matrix4x4 a, Matrix4x4 b) => new Matrix4x4 { x = a.Turn(b.x), y = a.Turn(b.y), z = a.Turn(b.z), t = a.MultiplyPoint3x4(b.t) };
+
+        public Vector3 MultiplyPoint3x4(Vector3 p) => Turn(p) + t;
+
+        Vector3 Turn(Vector3 v) => x * v.x + y * v.y + z * v.z;
     }
 
     public static class Mathf
@@ -110,6 +113,7 @@ namespace UnityEngine
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Cos(float f) => (float)Math.Cos(f);
         public static float Clamp01(float value) => Math.Clamp(value, 0f, 1f);
+        public static int RoundToInt(float f) => (int)Math.Round(f);
     }
 
     public struct Color

@@ -170,6 +170,8 @@ namespace UnityEngine
 
         public Matrix4x4 localToWorldMatrix => Matrix4x4.TRS(position, rotation, Vector3.one);
 
+        public Matrix4x4 worldToLocalMatrix => Matrix4x4.TRS(Quaternion.Inverse(rotation) * (Vector3.zero - position), Quaternion.Inverse(rotation), Vector3.one);
+
         public int childCount => children.Count;
 
         public Transform GetChild(int index) => children[index];
@@ -283,15 +285,22 @@ namespace UnityEngine
 
         public void CancelInvoke(string methodName) => Host.invokes.RemoveAll(p => p.owner == this && p.method == methodName);
 
-        public void StartCoroutine(IEnumerator routine)
+        public void StartCoroutine(IEnumerator routine) => Begin(routine, null);
+
+        public void StartCoroutine(string methodName) => Begin((IEnumerator)Method(GetType(), methodName).Invoke(this, null), methodName);
+
+        public void StartCoroutine(string methodName, object value) => Begin((IEnumerator)Method(GetType(), methodName).Invoke(this, new[] { value }), methodName);
+
+        // Stops only what was started under the method's name, as in the engine.
+        public void StopCoroutine(string methodName) => Host.routines.RemoveAll(r => r.owner == this && r.method == methodName);
+
+        void Begin(IEnumerator routine, string methodName)
         {
-            Host.Routine r = new Host.Routine { body = routine };
+            Host.Routine r = new Host.Routine { body = routine, owner = this, method = methodName };
             if (r.Next())
             {
                 Host.routines.Add(r);
             }
         }
-
-        public void StartCoroutine(string methodName, object value) => StartCoroutine((IEnumerator)Method(GetType(), methodName).Invoke(this, new[] { value }));
     }
 }
