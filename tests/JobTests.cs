@@ -427,22 +427,12 @@ public class JobTests
 
         Run("move Player 0 0 20", "wait 0.3");
         Assert.Null(guard.Target);
-        int frames = 0;
-        while (nav.speed != 4 && frames < 600)
-        {
-            Host.Frame();
-            frames++;
-        }
-        Assert.InRange(frames / 60f, 4.4f, 5f);
+        Assert.InRange(SecondsToWalk(), 4.4f, 5f);
         Assert.True(anim.GetBool("Walk"));
 
         // Seen again during the wait and lost after it, it still walks on LostTime later.
         Run("move Player 2 0 44", "wait 0.3", "move Player 0 0 20", "wait 1", "move Player 2 0 44", "wait 5", "move Player 0 0 20", "wait 0.3");
-        for (frames = 0; nav.speed != 4 && frames < 600; frames++)
-        {
-            Host.Frame();
-        }
-        Assert.InRange(frames / 60f, 4.4f, 5f);
+        Assert.InRange(SecondsToWalk(), 4.4f, 5f);
 
         Level(1);
         nav = Get<NavMeshAgent>("Guard");
@@ -460,6 +450,18 @@ public class JobTests
         guard.transform.rotation = Quaternion.Euler(0, 90, 0);
         Assert.Equal(new Vector3(1, 0, 0), guard.DirFromAngle(90, true));
         Assert.Equal(new Vector3(0, 0, -1), guard.DirFromAngle(90, false));
+
+        // Frames run until the guard falls back to walking speed, at most ten seconds.
+        float SecondsToWalk()
+        {
+            int frames = 0;
+            while (nav.speed != 4 && frames < 600)
+            {
+                Host.Frame();
+                frames++;
+            }
+            return frames / 60f;
+        }
     }
 
     [Fact]
