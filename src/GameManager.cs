@@ -112,8 +112,8 @@ public class GameManager : MonoBehaviour
 
         Player.SetPositionAndRotation(levels.GetChild(currentLevel).GetChild(0).position, levels.GetChild(currentLevel).GetChild(0).rotation);
         car1.SetPositionAndRotation(levels.GetChild(currentLevel).GetChild(1).position, levels.GetChild(currentLevel).GetChild(1).rotation);
-        MissionBrief.text = TaskInfo[currentLevel].ToString();
-        StartObjective.text = ObjectiveTasks[currentLevel].ToString();
+        MissionBrief.text = TaskInfo[currentLevel];
+        StartObjective.text = ObjectiveTasks[currentLevel];
         MainObjectivePanel.gameObject.SetActive(true);
 
         Timer = times[currentLevel];
@@ -199,8 +199,7 @@ public class GameManager : MonoBehaviour
         {
             if (Timer < 10)
             {
-                Text txt = timertxt.GetComponent<Text>();
-                txt.color = Color.red;
+                timertxt.color = Color.red;
             }
             timertxt.text = minutes + ":" + seconds;
         }

@@ -27,7 +27,7 @@ public class LevelSelection : MonoBehaviour {
 		unlockLevelNum = PlayerPrefs.GetInt ("UnlockedLevel");
 		// Task text is set only on a fresh save, and tasks needs at least one entry.
 		if (unlockLevelNum == 0) {
-			description.text = tasks [unlockLevelNum].ToString ();
+			description.text = tasks [unlockLevelNum];
 
 		}
 
